@@ -5,7 +5,6 @@ using System.Data;
 using Microsoft.MediaCenter.UI;
 using System.IO.IsolatedStorage;
 using Microsoft.MediaCenter.Hosting;
-using Microsoft.MediaCenter.Pvr;
 using Microsoft.MediaCenter;
 using System.Xml.Serialization;
 
