@@ -1,0 +1,226 @@
+using System.Collections;
+using System.Linq;
+using Microsoft.MediaCenter.UI;
+using MovieCollector_MCE.Properties;
+using Xunit;
+
+namespace MovieCollector_MCE.Tests
+{
+    /// <summary>
+    /// Each list starts in the CUSTOM order: under Mono, DataTable.Select with an empty sort takes
+    /// the order of an earlier sorted Select with the same filter.
+    /// </summary>
+    public class ListTests
+    {
+        private static readonly string[] GalaxyFirst = { "Galaxy Quest", "The Game Plan" };
+        private static readonly string[] GamePlanFirst = { "The Game Plan", "Galaxy Quest" };
+
+        [Fact]
+        public void FilterListsALetterInEachOrder()
+        {
+            Addin.Start();
+            SettingsFile settings = new SettingsFile();
+            settings.SaveLetter("G");
+
+            Addin.Order("CUSTOM");
+            Filter filter = new Filter();
+            Assert.Equal(GamePlanFirst, Addin.Titles(filter.MovieItems));
+
+            Addin.Order("TITLE");
+            filter.Sort();
+            Assert.Equal(GalaxyFirst, Addin.Titles(filter.MovieItems));
+
+            Addin.Order("YEAR");
+            filter.Update();
+            Assert.Equal(GamePlanFirst, Addin.Titles(filter.MovieItems));
+            Assert.True(filter.MovieItems.EnableSlowDataRequests);
+        }
+
+        [Fact]
+        public void FilterFindsDigitsUnderHash()
+        {
+            Addin.Start();
+            new SettingsFile().SaveLetter("#");
+
+            Assert.Equal(new[] { "300" }, Addin.Titles(new Filter().MovieItems));
+        }
+
+        [Fact]
+        public void FilterShowsADialogAndEveryMovieForALetterWithNoMovies()
+        {
+            Addin.Start();
+            new SettingsFile().SaveLetter("Q");
+            Filter filter = null;
+
+            string shown = Addin.Output(() => filter = new Filter());
+
+            Assert.Equal("Dialog: NO MOVIES STARTING WITH Q - Please press OK and try another letter", shown.Trim());
+            Assert.Equal(new[] { "300", "Galaxy Quest", "The Game Plan" }, Addin.Titles(filter.MovieItems));
+        }
+
+        [Fact]
+        public void GenresListsAGenreInEachOrder()
+        {
+            Addin.Start();
+            new SettingsFile().SaveGenre("Comedy");
+
+            Addin.Order("CUSTOM");
+            Genres genres = new Genres();
+            Assert.Equal(GamePlanFirst, Addin.Titles(genres.MovieItems));
+
+            Addin.Order("TITLE");
+            genres.Sort();
+            Assert.Equal(GalaxyFirst, Addin.Titles(genres.MovieItems));
+
+            Addin.Order("YEAR");
+            genres.Sort();
+            Assert.Equal(GamePlanFirst, Addin.Titles(genres.MovieItems));
+        }
+
+        [Fact]
+        public void ActorsListsAnActorsMoviesInEachOrder()
+        {
+            Addin.Start();
+            new SettingsFile().SaveActor("Dwayne Johnson");
+
+            Addin.Order("CUSTOM");
+            Actors actors = new Actors();
+            Assert.Equal(GamePlanFirst, Addin.Titles(actors.MovieItems));
+
+            Addin.Order("TITLE");
+            actors.Sort();
+            Assert.Equal(GalaxyFirst, Addin.Titles(actors.MovieItems));
+
+            Addin.Order("YEAR");
+            actors.Sort();
+            Assert.Equal(GamePlanFirst, Addin.Titles(actors.MovieItems));
+        }
+
+        [Fact]
+        public void RatingsListsARatingInEachOrder()
+        {
+            Addin.Start();
+            new SettingsFile().SaveRating("PG (Parental Guidance)");
+
+            Addin.Order("CUSTOM");
+            Ratings ratings = new Ratings();
+            Assert.Equal(GamePlanFirst, Addin.Titles(ratings.MovieItems));
+
+            Addin.Order("TITLE");
+            ratings.Sort();
+            Assert.Equal(GalaxyFirst, Addin.Titles(ratings.MovieItems));
+
+            Addin.Order("YEAR");
+            ratings.Sort();
+            Assert.Equal(GamePlanFirst, Addin.Titles(ratings.MovieItems));
+        }
+
+        [Fact]
+        public void SeenItsListsAStatusInEachOrder()
+        {
+            Addin.Start();
+            new SettingsFile().SaveSeenIt("Yes");
+
+            Addin.Order("CUSTOM");
+            SeenIts seenIts = new SeenIts();
+            Assert.Equal(GamePlanFirst, Addin.Titles(seenIts.MovieItems));
+
+            Addin.Order("TITLE");
+            seenIts.Sort();
+            Assert.Equal(GalaxyFirst, Addin.Titles(seenIts.MovieItems));
+
+            Addin.Order("YEAR");
+            seenIts.Sort();
+            Assert.Equal(GamePlanFirst, Addin.Titles(seenIts.MovieItems));
+        }
+
+        [Fact]
+        public void ChoicesCountTheMovies()
+        {
+            Addin.Start();
+
+            Assert.Equal(new[] { "Action: 1 movies", "Comedy: 2 movies", "Family: 1 movies" }, Options(new GenreChoice(), "Genre"));
+            Assert.Equal(new[] { "PG (Parental Guidance): 2 movies", "R (Restricted): 1 movies" }, Options(new RatingChoice(), "Rating"));
+            Assert.Equal(new[] { "No: 1 movies", "Yes: 2 movies" }, Options(new SeenItChoice(), "SeenIt"));
+        }
+
+        [Fact]
+        public void ChoicesOfAnEmptyCollectionShowPlaceholders()
+        {
+            string empty = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(empty, "<movies/>");
+            Addin.Start("Movie List", "Black", empty);
+
+            Assert.Equal(new[] { "No Genres: " }, Options(new GenreChoice(), "Genre"));
+            Assert.Equal(new[] { "No Ratings: " }, Options(new RatingChoice(), "Rating"));
+            Assert.Equal(new[] { "No Data: " }, Options(new SeenItChoice(), "SeenIt"));
+        }
+
+        private static string[] Options(Choice choice, string key)
+        {
+            return choice.Options.Cast<PropertySet>().Select(p => p.Entries[key] + ": " + p.Entries["Total"]).ToArray();
+        }
+
+        [Fact]
+        public void TheListLoadsACoverWhenTheHostAsksForIt()
+        {
+            Addin.Start();
+            new SettingsFile().SaveLetter("G");
+            VirtualList items = new Filter().MovieItems;
+            MetaData movie = (MetaData)items[1];
+            Assert.Null(movie.Covers);
+
+            items.RequestSlowDataHandler(items, 1);
+
+            // The Game Plan's cover file is missing, so the default cover stands in.
+            Assert.Equal("file://" + Addin.AppFiles + "\\Cover.jpg", movie.Covers.ToString());
+        }
+
+        [Fact]
+        public void LoadImageTakesAnExistingFileElseTheDefaultCover()
+        {
+            Addin.Start();
+            string cover = System.IO.Path.GetTempFileName();
+            Assert.Equal("file://" + cover, SettingsFile.LoadImage(cover).ToString());
+
+            Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Cynolia.com\Movie\MCE", true).DeleteValue("Application Files");
+            Microsoft.Win32.Registry.SetValue(Addin.Key64, "Application Files", "/srv/wow");
+            Assert.Equal("file:///srv/wow\\Cover.jpg", SettingsFile.LoadImage("/nowhere.jpg").ToString());
+        }
+
+        [Fact]
+        public void JumpInListFindsTheFirstTitleFromTheCurrentPosition()
+        {
+            Addin.Start();
+            new SettingsFile().SaveLetter("G");
+            IList items = new Filter().MovieItems;
+            JumpInList jump = new JumpInList();
+
+            jump.FindMovie("the", 0, items);
+            Assert.Equal(1, jump.JILindex);
+            Assert.Equal(1, jump.Jump);
+
+            jump.FindMovie("GAL", 1, items);
+            Assert.Equal(-1, jump.JILindex);
+            Assert.Equal(0, jump.Jump);
+        }
+
+        [Fact]
+        public void JumpInListKeepsItsPlaceForNoTextOrNoMatch()
+        {
+            Addin.Start();
+            new SettingsFile().SaveLetter("G");
+            IList items = new Filter().MovieItems;
+            JumpInList jump = new JumpInList();
+            jump.FindMovie("the", 0, items);
+
+            jump.FindMovie("", 0, items);
+            Assert.Equal(1, jump.JILindex);
+            Assert.Equal(1, jump.Jump);
+
+            jump.FindMovie("zzz", 0, items);
+            Assert.Equal(1, jump.JILindex);
+            Assert.Equal(0, jump.Jump);
+        }
+    }
+}
