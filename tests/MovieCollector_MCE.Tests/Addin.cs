@@ -6,7 +6,6 @@ using Microsoft.MediaCenter;
 using Microsoft.MediaCenter.Hosting;
 using Microsoft.MediaCenter.UI;
 using Microsoft.Win32;
-using MovieCollector_MCE;
 using MovieCollector_MCE.Properties;
 using Xunit;
 

@@ -1,13 +1,13 @@
+using System;
 using System.Collections;
 using System.Linq;
 using Microsoft.MediaCenter.UI;
-using MovieCollector_MCE.Properties;
 using Xunit;
 
 namespace MovieCollector_MCE.Tests
 {
     /// <summary>
-    /// Each list starts in the CUSTOM order: under Mono, DataTable.Select with an empty sort takes
+    /// Each list starts in the CUSTOM order: under Mono, DataTable.Select with an empty sort can take
     /// the order of an earlier sorted Select with the same filter.
     /// </summary>
     public class ListTests
@@ -15,25 +15,32 @@ namespace MovieCollector_MCE.Tests
         private static readonly string[] GalaxyFirst = { "Galaxy Quest", "The Game Plan" };
         private static readonly string[] GamePlanFirst = { "The Game Plan", "Galaxy Quest" };
 
+        /// <summary>
+        /// Makes the list in the CUSTOM order (table order), then sorts it by TITLE and by YEAR.
+        /// </summary>
+        private static void ListsInEachOrder<T>(Func<T> make, Func<T, VirtualList> items, Action<T> byTitle, Action<T> byYear)
+        {
+            Addin.Order("CUSTOM");
+            T list = make();
+            Assert.Equal(GamePlanFirst, Addin.Titles(items(list)));
+
+            Addin.Order("TITLE");
+            byTitle(list);
+            Assert.Equal(GalaxyFirst, Addin.Titles(items(list)));
+
+            Addin.Order("YEAR");
+            byYear(list);
+            Assert.Equal(GamePlanFirst, Addin.Titles(items(list)));
+            Assert.True(items(list).EnableSlowDataRequests);
+        }
+
         [Fact]
         public void FilterListsALetterInEachOrder()
         {
             Addin.Start();
-            SettingsFile settings = new SettingsFile();
-            settings.SaveLetter("G");
+            new SettingsFile().SaveLetter("G");
 
-            Addin.Order("CUSTOM");
-            Filter filter = new Filter();
-            Assert.Equal(GamePlanFirst, Addin.Titles(filter.MovieItems));
-
-            Addin.Order("TITLE");
-            filter.Sort();
-            Assert.Equal(GalaxyFirst, Addin.Titles(filter.MovieItems));
-
-            Addin.Order("YEAR");
-            filter.Update();
-            Assert.Equal(GamePlanFirst, Addin.Titles(filter.MovieItems));
-            Assert.True(filter.MovieItems.EnableSlowDataRequests);
+            ListsInEachOrder(() => new Filter(), f => f.MovieItems, f => f.Sort(), f => f.Update());
         }
 
         [Fact]
@@ -64,17 +71,7 @@ namespace MovieCollector_MCE.Tests
             Addin.Start();
             new SettingsFile().SaveGenre("Comedy");
 
-            Addin.Order("CUSTOM");
-            Genres genres = new Genres();
-            Assert.Equal(GamePlanFirst, Addin.Titles(genres.MovieItems));
-
-            Addin.Order("TITLE");
-            genres.Sort();
-            Assert.Equal(GalaxyFirst, Addin.Titles(genres.MovieItems));
-
-            Addin.Order("YEAR");
-            genres.Sort();
-            Assert.Equal(GamePlanFirst, Addin.Titles(genres.MovieItems));
+            ListsInEachOrder(() => new Genres(), g => g.MovieItems, g => g.Sort(), g => g.Sort());
         }
 
         [Fact]
@@ -83,17 +80,7 @@ namespace MovieCollector_MCE.Tests
             Addin.Start();
             new SettingsFile().SaveActor("Dwayne Johnson");
 
-            Addin.Order("CUSTOM");
-            Actors actors = new Actors();
-            Assert.Equal(GamePlanFirst, Addin.Titles(actors.MovieItems));
-
-            Addin.Order("TITLE");
-            actors.Sort();
-            Assert.Equal(GalaxyFirst, Addin.Titles(actors.MovieItems));
-
-            Addin.Order("YEAR");
-            actors.Sort();
-            Assert.Equal(GamePlanFirst, Addin.Titles(actors.MovieItems));
+            ListsInEachOrder(() => new Actors(), a => a.MovieItems, a => a.Sort(), a => a.Sort());
         }
 
         [Fact]
@@ -102,17 +89,7 @@ namespace MovieCollector_MCE.Tests
             Addin.Start();
             new SettingsFile().SaveRating("PG (Parental Guidance)");
 
-            Addin.Order("CUSTOM");
-            Ratings ratings = new Ratings();
-            Assert.Equal(GamePlanFirst, Addin.Titles(ratings.MovieItems));
-
-            Addin.Order("TITLE");
-            ratings.Sort();
-            Assert.Equal(GalaxyFirst, Addin.Titles(ratings.MovieItems));
-
-            Addin.Order("YEAR");
-            ratings.Sort();
-            Assert.Equal(GamePlanFirst, Addin.Titles(ratings.MovieItems));
+            ListsInEachOrder(() => new Ratings(), r => r.MovieItems, r => r.Sort(), r => r.Sort());
         }
 
         [Fact]
@@ -121,17 +98,7 @@ namespace MovieCollector_MCE.Tests
             Addin.Start();
             new SettingsFile().SaveSeenIt("Yes");
 
-            Addin.Order("CUSTOM");
-            SeenIts seenIts = new SeenIts();
-            Assert.Equal(GamePlanFirst, Addin.Titles(seenIts.MovieItems));
-
-            Addin.Order("TITLE");
-            seenIts.Sort();
-            Assert.Equal(GalaxyFirst, Addin.Titles(seenIts.MovieItems));
-
-            Addin.Order("YEAR");
-            seenIts.Sort();
-            Assert.Equal(GamePlanFirst, Addin.Titles(seenIts.MovieItems));
+            ListsInEachOrder(() => new SeenIts(), s => s.MovieItems, s => s.Sort(), s => s.Sort());
         }
 
         [Fact]
