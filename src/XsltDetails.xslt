@@ -1,7 +1,8 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!--
-  The movie table: one row per movie. genre is the movie's first genre; titlefirstletter is the
-  first character of titlesort (of title where titlesort is empty) in upper case, or "0-9" for a digit.
+  The movie table: one row per movie. genre is the movie's first genre; titlesort is the movie's
+  titlesort, or its title where titlesort is empty; titlefirstletter is the first character of that
+  titlesort in upper case, or "0-9" for a digit.
 -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="xml" indent="yes"/>
@@ -19,7 +20,7 @@
           <id><xsl:value-of select="id"/></id>
           <index><xsl:value-of select="index"/></index>
           <title><xsl:value-of select="title"/></title>
-          <titlesort><xsl:value-of select="titlesort"/></titlesort>
+          <titlesort><xsl:value-of select="$sorttitle"/></titlesort>
           <coverfront><xsl:value-of select="coverfront"/></coverfront>
           <coverback><xsl:value-of select="coverback"/></coverback>
           <backdrop><xsl:value-of select="backdrop"/></backdrop>

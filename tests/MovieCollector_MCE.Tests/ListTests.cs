@@ -16,21 +16,22 @@ namespace MovieCollector_MCE.Tests
         private static readonly string[] GamePlanFirst = { "The Game Plan", "Galaxy Quest" };
 
         /// <summary>
-        /// Makes the list in the CUSTOM order (table order), then sorts it by TITLE and by YEAR.
+        /// Makes the list in the CUSTOM order (table order), then sorts it by TITLE and by YEAR. The
+        /// titles in last come after those two in every order.
         /// </summary>
-        private static void ListsInEachOrder<T>(Func<T> make, Func<T, VirtualList> items, Action<T> byTitle, Action<T> byYear)
+        private static void ListsInEachOrder<T>(Func<T> make, Func<T, VirtualList> items, Action<T> byTitle, Action<T> byYear, params string[] last)
         {
             Addin.Order("CUSTOM");
             T list = make();
-            Assert.Equal(GamePlanFirst, Addin.Titles(items(list)));
+            Assert.Equal(GamePlanFirst.Concat(last), Addin.Titles(items(list)));
 
             Addin.Order("TITLE");
             byTitle(list);
-            Assert.Equal(GalaxyFirst, Addin.Titles(items(list)));
+            Assert.Equal(GalaxyFirst.Concat(last), Addin.Titles(items(list)));
 
             Addin.Order("YEAR");
             byYear(list);
-            Assert.Equal(GamePlanFirst, Addin.Titles(items(list)));
+            Assert.Equal(GamePlanFirst.Concat(last), Addin.Titles(items(list)));
             Assert.True(items(list).EnableSlowDataRequests);
         }
 
@@ -40,7 +41,8 @@ namespace MovieCollector_MCE.Tests
             Addin.Start();
             new SettingsFile().SaveLetter("G");
 
-            ListsInEachOrder(() => new Filter(), f => f.MovieItems, f => f.Sort(), f => f.Update());
+            // Gremlins has no titlesort: the TITLE order sorts it by its title.
+            ListsInEachOrder(() => new Filter(), f => f.MovieItems, f => f.Sort(), f => f.Update(), "Gremlins");
         }
 
         [Fact]
@@ -62,7 +64,7 @@ namespace MovieCollector_MCE.Tests
             string shown = Addin.Output(() => filter = new Filter());
 
             Assert.Equal("Dialog: NO MOVIES STARTING WITH Q - Please press OK and try another letter", shown.Trim());
-            Assert.Equal(new[] { "300", "Galaxy Quest", "The Game Plan" }, Addin.Titles(filter.MovieItems));
+            Assert.Equal(new[] { "300", "Galaxy Quest", "The Game Plan", "Gremlins" }, Addin.Titles(filter.MovieItems));
         }
 
         [Fact]
@@ -107,8 +109,8 @@ namespace MovieCollector_MCE.Tests
             Addin.Start();
 
             Assert.Equal(new[] { "Action: 1 movies", "Comedy: 2 movies", "Family: 1 movies" }, Options(new GenreChoice(), "Genre"));
-            Assert.Equal(new[] { "PG (Parental Guidance): 2 movies", "R (Restricted): 1 movies" }, Options(new RatingChoice(), "Rating"));
-            Assert.Equal(new[] { "No: 1 movies", "Yes: 2 movies" }, Options(new SeenItChoice(), "SeenIt"));
+            Assert.Equal(new[] { "PG (Parental Guidance): 2 movies", "R (Restricted): 2 movies" }, Options(new RatingChoice(), "Rating"));
+            Assert.Equal(new[] { "No: 2 movies", "Yes: 2 movies" }, Options(new SeenItChoice(), "SeenIt"));
         }
 
         [Fact]

@@ -35,7 +35,7 @@ namespace MovieCollector_MCE.Tests
             Assert.Equal("Fade", Settings.Default.Effects);
             Assert.Equal("COVER FLOW", Settings.Default.Views);
             Assert.Equal("TITLE", Settings.Default.Order);
-            Assert.Equal(new[] { "1", "2", "3" }, StartPage.DataTable_MC.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["id"]));
+            Assert.Equal(new[] { "1", "2", "3", "4" }, StartPage.DataTable_MC.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["id"]));
             System.Data.DataRow first = StartPage.DataTable_MC.Rows[0];
             Assert.Equal("The Game Plan", first["title"]);
             Assert.Equal("Comedy", first["genre"]);
@@ -47,8 +47,8 @@ namespace MovieCollector_MCE.Tests
         {
             Addin.Start();
 
-            // "Game Plan", then "300" with no sort title, then "galaxy quest".
-            Assert.Equal(new[] { "G", "0-9", "G" }, StartPage.DataTable_MC.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["titlefirstletter"]));
+            // "Game Plan", then "300" with no sort title, then "galaxy quest", then "Gremlins" with none.
+            Assert.Equal(new[] { "G", "0-9", "G", "G" }, StartPage.DataTable_MC.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["titlefirstletter"]));
         }
 
         [Fact]
