@@ -84,11 +84,11 @@ namespace MovieCollector_MCE
                        this.storage = storagedevice;
                    }
 
-                   // These patterns are greedy and remove everything from the first "<A" or "<a"
-                   // to the last ">" on a line. For example, "See <a href=x>here</a> now" becomes
+                   // These patterns remove each link with its text, from "<A" or "<a" to the next
+                   // "</A>" or "</a>" on a line. For example, "See <a href=x>here</a> now" becomes
                    // "See  now".
-                   plot = Regex.Replace(plot, @"<A.*>", "");
-                   plot = Regex.Replace(plot, @"<a.*>", "");
+                   plot = Regex.Replace(plot, @"<A.*?</A>", "");
+                   plot = Regex.Replace(plot, @"<a.*?</a>", "");
                    // The lazy pattern then strips any remaining tags, including tags that span
                    // newlines.
                    plot = Regex.Replace(plot, @"<(.|\n)*?>", "");

@@ -27,8 +27,8 @@ namespace MovieCollector_MCE
 
             try
             {
-                plot = System.Text.RegularExpressions.Regex.Replace(plot, @"<A.*>", "");
-                plot = System.Text.RegularExpressions.Regex.Replace(plot, @"<a.*>", "");
+                plot = System.Text.RegularExpressions.Regex.Replace(plot, @"<A.*?</A>", "");
+                plot = System.Text.RegularExpressions.Regex.Replace(plot, @"<a.*?</a>", "");
                 plot = System.Text.RegularExpressions.Regex.Replace(plot, @"<(.|\n)*?>", string.Empty);
             }
             catch (Exception)

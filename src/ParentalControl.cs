@@ -7,8 +7,8 @@ using System.Collections.Generic;
 namespace MovieCollector_MCE
 {
     /// <summary>
-    /// Maps an age rating string to a level from 1 to 6 and asks for the PIN when that level
-    /// exceeds the Media Center movie limit.
+    /// Maps an age rating string to a level of the Media Center movie scale (1 G, 3 PG, 4 PG-13,
+    /// 6 R, 7 NC-17) and asks for the PIN when that level exceeds the Media Center movie limit.
     /// </summary>
     public class ParentalControl
     {
@@ -22,40 +22,40 @@ namespace MovieCollector_MCE
         
         public void CheckRating(string rating)
         {
-            // Any rating not listed below, including null or empty, gets 6, the strictest level,
-            // so it always prompts unless the limit reaches 6.
-            ratingvalue = 6;
+            // Any rating not listed below, including null or empty, gets 8, the strictest level,
+            // so it always prompts unless the limit reaches 8.
+            ratingvalue = 8;
             if (rating == "G (General Audience)")
             {
                 ratingvalue = 1;
             }
             if (rating == "PG (Parental Guidance)")
             {
-                ratingvalue = 2;
+                ratingvalue = 3;
             }
             if (rating == "PG (Parental Guidance Suggested)")
             {
-                ratingvalue = 2;
+                ratingvalue = 3;
             }
             if (rating == "PG-13 (Parental Guidance)")
             {
-                ratingvalue = 3;
+                ratingvalue = 4;
             }
             if (rating == "PG-13 (Parental Guidance Suggested)")
             {
-                ratingvalue = 3;
+                ratingvalue = 4;
             }
             if (rating == "PG-13 (Parents Strongly Cautioned)")
             {
-                ratingvalue = 3;
+                ratingvalue = 4;
             }
             if (rating == "R (Restricted)")
             {
-                ratingvalue = 4;
+                ratingvalue = 6;
             }
             if (rating == "NC-17 (No one 17 and under admitted)")
             {
-                ratingvalue = 5;
+                ratingvalue = 7;
             }
             // max stays 0 when the settings could not be read, so every title then prompts for the
             // PIN.

@@ -107,9 +107,9 @@ namespace MovieCollector_MCE
 
 
         /// <summary>
-        /// 2 is the Win32 ShowWindow command for minimizing a window.
+        /// 6 is the Win32 ShowWindow command for minimizing a window.
         /// </summary>
-        private int SW_MINIMIZE = 2;
+        private int SW_MINIMIZE = 6;
 
 
         /// <summary>
@@ -183,6 +183,10 @@ namespace MovieCollector_MCE
             // empty and indexing it throws.
             Process[] prc = Process.GetProcessesByName("ehshell");
             IntPtr hWnd = prc[0].MainWindowHandle;
+            foreach (Process shell in prc)
+            {
+                shell.Dispose();
+            }
 
             //Minimize Media Center so that the player can take the front seat
             Links.ShowWindow(hWnd, SW_MINIMIZE);
@@ -196,9 +200,11 @@ namespace MovieCollector_MCE
             // spaces.
             proc2.StartInfo.Arguments = "\"" + iso + "\"";
             proc2.Start();
+            proc2.Dispose();
 
             //Wait for the process to end before demounting the drive
             proc1.WaitForExit();
+            proc1.Dispose();
 
             //Dismount the DVD
             Process proc3 = new Process();
@@ -207,6 +213,7 @@ namespace MovieCollector_MCE
             proc3.StartInfo.FileName = proc_name;
             proc3.StartInfo.Arguments = "/u";
             proc3.Start();
+            proc3.Dispose();
         }
 
 

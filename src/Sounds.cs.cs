@@ -49,7 +49,7 @@ namespace MovieCollector_MCE
             catch (Exception E)
             {
                 E.ToString();
-                regvalue = Registry.GetValue(regpath64, "Disable Sounds", null).ToString();
+                regvalue = Convert.ToString(Registry.GetValue(regpath64, "Disable Sounds", null));
 
             }
             if (regvalue == "0")

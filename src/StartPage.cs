@@ -234,8 +234,11 @@ namespace MovieCollector_MCE
                     readerSettings.CloseInput = true;
                     xslTransform.Load(XmlReader.Create(reader, readerSettings), settingsxslt, resolver);
                     // The same reader settings apply to both the stylesheet and the user's XML
-                    // file, and CloseInput closes the underlying streams once reading ends.
-                    xslTransform.Transform(XmlReader.Create(XMLfile, readerSettings), null, writer);
+                    // file, and CloseInput closes the file when its reader is disposed.
+                    using (XmlReader collection = XmlReader.Create(XMLfile, readerSettings))
+                    {
+                        xslTransform.Transform(collection, null, writer);
+                    }
                     writer.Flush();
                     // The writer must be flushed and the stream rewound before ReadXml, or ReadXml
                     // sees empty or partial output.
@@ -382,7 +385,10 @@ namespace MovieCollector_MCE
                 readerSettings.XmlResolver = null;
                 readerSettings.CloseInput = true;
                 xslTransform.Load(XmlReader.Create(reader, readerSettings), settingsxslt, resolver);
-                xslTransform.Transform(XmlReader.Create(XMLfile, readerSettings), null, writer);
+                using (XmlReader collection = XmlReader.Create(XMLfile, readerSettings))
+                {
+                    xslTransform.Transform(collection, null, writer);
+                }
                 writer.Flush();
                 stream.Position = 0;
                 DataSet_Cast.ReadXml(stream, XmlReadMode.ReadSchema);
@@ -427,7 +433,10 @@ namespace MovieCollector_MCE
                 readerSettings.XmlResolver = null;
                 readerSettings.CloseInput = true;
                 xslTransform.Load(XmlReader.Create(reader, readerSettings), settingsxslt, resolver);
-                xslTransform.Transform(XmlReader.Create(XMLfile, readerSettings), null, writer);
+                using (XmlReader collection = XmlReader.Create(XMLfile, readerSettings))
+                {
+                    xslTransform.Transform(collection, null, writer);
+                }
                 writer.Flush();
                 stream.Position = 0;
                 DataSet_Genres.ReadXml(stream, XmlReadMode.ReadSchema);
@@ -469,7 +478,10 @@ namespace MovieCollector_MCE
                 readerSettings.XmlResolver = null;
                 readerSettings.CloseInput = true;
                 xslTransform.Load(XmlReader.Create(reader, readerSettings), settingsxslt, resolver);
-                xslTransform.Transform(XmlReader.Create(XMLfile, readerSettings), null, writer);
+                using (XmlReader collection = XmlReader.Create(XMLfile, readerSettings))
+                {
+                    xslTransform.Transform(collection, null, writer);
+                }
                 writer.Flush();
                 stream.Position = 0;
                 DataSet_Links.ReadXml(stream, XmlReadMode.ReadSchema);
@@ -513,7 +525,10 @@ namespace MovieCollector_MCE
                 readerSettings.XmlResolver = null;
                 readerSettings.CloseInput = true;
                 xslTransform.Load(XmlReader.Create(reader, readerSettings), settingsxslt, resolver);
-                xslTransform.Transform(XmlReader.Create(XMLfile, readerSettings), null, writer);
+                using (XmlReader collection = XmlReader.Create(XMLfile, readerSettings))
+                {
+                    xslTransform.Transform(collection, null, writer);
+                }
                 writer.Flush();
                 stream.Position = 0;
                 DataSet_Episodes.ReadXml(stream, XmlReadMode.ReadSchema);

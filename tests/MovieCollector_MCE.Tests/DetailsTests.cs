@@ -31,7 +31,7 @@ namespace MovieCollector_MCE.Tests
             Assert.Equal("Seen It: Yes", movie.SeenIt);
             Assert.Equal("Shelf #3", movie.Storage);
             Assert.Equal("Den", movie.Location);
-            Assert.Equal("A father learns fast. ", movie.Plot);
+            Assert.Equal("A father  learns fast. ", movie.Plot);
             Assert.Equal("file://" + Addin.AppFiles + "\\Cover.jpg", movie.FrontCover.ToString());
             Assert.Equal("file:///media/gameplan.jpg", Settings.Default.Background);
         }
@@ -98,10 +98,12 @@ namespace MovieCollector_MCE.Tests
         public void ParentalControlAsksOnlyAboveTheLimit()
         {
             Addin.Start();
-            Limit(3);
+            // 4 is PG-13 on Media Center's movie scale, where R is 6.
+            Limit(4);
             ParentalControls controls = Addin.Host.MediaCenterEnvironment.ParentalControls;
 
             Assert.Equal("", Addin.Output(() => new ParentalControl().CheckRating("PG-13 (Parents Strongly Cautioned)")));
+            Assert.NotEqual("", Addin.Output(() => new ParentalControl().CheckRating("R (Restricted)")));
             // An unknown rating is the strictest level.
             Assert.NotEqual("", Addin.Output(() => new ParentalControl().CheckRating("Unrated")));
             controls.PinEnteredCorrectly = true;

@@ -138,6 +138,7 @@ namespace MovieCollector_MCE.Tests
             VirtualList items = new Filter().MovieItems;
             MetaData movie = (MetaData)items[1];
             Assert.Null(movie.Covers);
+            Assert.Equal("A father  learns fast. ", movie.Plot);
 
             items.RequestSlowDataHandler(items, 1);
 

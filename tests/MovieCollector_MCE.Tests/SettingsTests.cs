@@ -64,6 +64,10 @@ namespace MovieCollector_MCE.Tests
             Registry.LocalMachine.OpenSubKey(@"Software\Cynolia.com\Movie\MCE", true).DeleteValue("Disable Sounds");
             Registry.SetValue(Addin.Key64, "Disable Sounds", "0");
             Assert.NotNull(new Sounds().Focus);
+
+            // With the value in neither place, the sounds are silent.
+            Registry.LocalMachine.OpenSubKey(@"Software\Wow6432Node\Cynolia.com\Movie\MCE", true).DeleteValue("Disable Sounds");
+            Assert.Null(new Sounds().Focus);
         }
 
         private class Control
