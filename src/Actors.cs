@@ -30,14 +30,14 @@ namespace MovieCollector_MCE
         /// </summary>
         public void Sort()
         {
-            MovieCollector_MCE.Actors.Actor = MovieCollector_MCE.Properties.Settings.Default.Actor;
-            MovieCollector_MCE.Actors.SortOrder = MovieCollector_MCE.Properties.Settings.Default.Order;
+            Actor = MovieCollector_MCE.Properties.Settings.Default.Actor;
+            SortOrder = MovieCollector_MCE.Properties.Settings.Default.Order;
             _items.Clear();
-            if (MovieCollector_MCE.Actors.SortOrder == "TITLE")
+            if (SortOrder == "TITLE")
             {
                 // Single quotes are doubled because the name is placed inside a quoted
                 // DataTable.Select filter. A name like O'Neil becomes 'O''Neil'.
-                string Search = String.Format("person = '{0}'", MovieCollector_MCE.Actors.Actor.Replace("'", "''"));
+                string Search = String.Format("person = '{0}'", Actor.Replace("'", "''"));
                 // Inner join on id: a film appears once per matching cast row, and cast rows with
                 // no film row are dropped.
                 var query = from cast in StartPage.DataTable_Cast.Select(Search).AsEnumerable()
@@ -99,9 +99,9 @@ namespace MovieCollector_MCE
             Actor = MovieCollector_MCE.Properties.Settings.Default.Actor;
             SortOrder = MovieCollector_MCE.Properties.Settings.Default.Order;
             _items = new VirtualList();
-            if (MovieCollector_MCE.Actors.SortOrder == "TITLE")
+            if (SortOrder == "TITLE")
             {
-                string Search = String.Format("person = '{0}'", MovieCollector_MCE.Actors.Actor.Replace("'", "''"));
+                string Search = String.Format("person = '{0}'", Actor.Replace("'", "''"));
                 var query = from cast in StartPage.DataTable_Cast.Select(Search).AsEnumerable()
                             join details in StartPage.DataTable_MC.AsEnumerable() on cast.Field<string>("id") equals details.Field<string>("id")
                             orderby details.Field<string>("title")

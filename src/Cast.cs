@@ -46,7 +46,7 @@ namespace MovieCollector_MCE
                     PropertySet p = new PropertySet();
                     p.Entries.Add("Actor", actor);
                     p.Entries.Add("MyCast", mycast);
-                    (al as ListDataSet).Add(p);
+                    al.Add(p);
                 }
                 this.Options = al;
                
@@ -57,7 +57,7 @@ namespace MovieCollector_MCE
             {
                 PropertySet p = new PropertySet();
                 p.Entries.Add("MyCast", "No Overview");
-                (al as ListDataSet).Add(p);
+                al.Add(p);
                 this.Options = al;
             }
         }

@@ -84,7 +84,7 @@ namespace MovieCollector_MCE
             {
                 // On failure the catch leaves PCEnabled as "Disabled" and max at 0.
                 Dictionary<string, ParentalControlSetting> pc =
-                    (Dictionary<string, ParentalControlSetting>)AddInHost.Current.MediaCenterEnvironment.ParentalControls;
+                    AddInHost.Current.MediaCenterEnvironment.ParentalControls;
                 ParentalControlSetting setting = pc["EN-US-MOVIE"];
                 if (setting.Enabled)
                 {
