@@ -67,7 +67,6 @@ namespace MovieCollector_MCE
 		return;
 		}
             _Jump = 0;
-	    int tester = getindex;
             foreach (MetaData entry in list)
             {
 		if (entry.Title.ToLower().StartsWith(gettitle.ToLower()))
@@ -77,7 +76,7 @@ namespace MovieCollector_MCE
                     _Jump = list.IndexOf(entry);
 		    // JILindex is relative to the current position: at 3 with the match at 10, it becomes
 		    // 7, and a match before the current position gives a negative value.
-		    JILindex = _Jump - tester;  
+		    JILindex = _Jump - getindex;  
                     // Jump has no setter, so its change is raised here by hand.
                     FirePropertyChanged("Jump");  
 		    break; 

@@ -15,9 +15,6 @@ namespace MovieCollector_MCE
         private Sound _focus;
         private Sound _select;
         private Sound _miniselect;
-        string f;
-        string s;
-        string m;
         string regvalue;
 
         public Sound Focus
@@ -54,22 +51,16 @@ namespace MovieCollector_MCE
             }
             if (regvalue == "0")
             {
-                f = "res://ehres!Focus_a.wav";
-                Sound Sfocus = new Sound(f);
-                _focus = Sfocus;
+                _focus = new Sound("res://ehres!Focus_a.wav");
             }
 
             if (regvalue == "0")
             {
-                s = "res://ehres!Select_a.wav";
-                Sound Sselect = new Sound(s);
-                _select = Sselect;
+                _select = new Sound("res://ehres!Select_a.wav");
             }
             if (regvalue == "0")
             {
-                m = "res://ehres!MiniSelect_a.wav";
-                Sound Saccept = new Sound(m);
-                _miniselect = Saccept;
+                _miniselect = new Sound("res://ehres!MiniSelect_a.wav");
             }
         }
     }

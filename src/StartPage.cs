@@ -213,8 +213,7 @@ namespace MovieCollector_MCE
 
                 Assembly xsltloc = Assembly.GetExecutingAssembly();
                 Stream xslt = xsltloc.GetManifestResourceStream("MovieCollector_MCE.XsltDetails.xslt");
-                XslCompiledTransform netxslt = new XslCompiledTransform();
-                XmlTextReader reader = new XmlTextReader(xslt);
+                    XmlTextReader reader = new XmlTextReader(xslt);
                 MemoryStream stream = new MemoryStream();
                 StreamWriter writer = new StreamWriter(stream);
                 try
@@ -371,7 +370,6 @@ namespace MovieCollector_MCE
 
             Assembly xsltloc = Assembly.GetExecutingAssembly();
             Stream xslt = xsltloc.GetManifestResourceStream("MovieCollector_MCE.XsltCast.xslt");
-            XslCompiledTransform netxslt = new XslCompiledTransform();
             XmlTextReader reader = new XmlTextReader(xslt);
             MemoryStream stream = new MemoryStream();
             StreamWriter writer = new StreamWriter(stream);
@@ -419,7 +417,6 @@ namespace MovieCollector_MCE
 
             Assembly xsltloc = Assembly.GetExecutingAssembly();
             Stream xslt = xsltloc.GetManifestResourceStream("MovieCollector_MCE.XsltGenres.xslt");
-            XslCompiledTransform netxslt = new XslCompiledTransform();
             XmlTextReader reader = new XmlTextReader(xslt);
             MemoryStream stream = new MemoryStream();
             StreamWriter writer = new StreamWriter(stream);
@@ -464,7 +461,6 @@ namespace MovieCollector_MCE
 
             Assembly xsltloc = Assembly.GetExecutingAssembly();
             Stream xslt = xsltloc.GetManifestResourceStream("MovieCollector_MCE.XsltLinks.xslt");
-            XslCompiledTransform netxslt = new XslCompiledTransform();
             XmlTextReader reader = new XmlTextReader(xslt);
             MemoryStream stream = new MemoryStream();
             StreamWriter writer = new StreamWriter(stream);
@@ -511,7 +507,6 @@ namespace MovieCollector_MCE
 
             Assembly xsltloc = Assembly.GetExecutingAssembly();
             Stream xslt = xsltloc.GetManifestResourceStream("MovieCollector_MCE.XsltEpisodes.xslt");
-            XslCompiledTransform netxslt = new XslCompiledTransform();
             XmlTextReader reader = new XmlTextReader(xslt);
             MemoryStream stream = new MemoryStream();
             StreamWriter writer = new StreamWriter(stream);
