@@ -39,12 +39,12 @@ namespace MovieCollector_MCE
         {
             // The film is chosen by the MovieIndex setting. A null setting becomes an empty id
             // filter.
-            string index = MovieCollector_MCE.Properties.Settings.Default.MovieIndex;
+            string movieindex = MovieCollector_MCE.Properties.Settings.Default.MovieIndex;
 
             linkcount = 3;
 
-            string title = string.Format("id = '{0}'", (index ?? "").Replace("'", "''"));
-                DataRow[] result = StartPage.DataTable_MC.Select(title);
+            string filter = string.Format("id = '{0}'", (movieindex ?? "").Replace("'", "''"));
+                DataRow[] result = StartPage.DataTable_MC.Select(filter);
                 // If several rows share the id, the last one wins. If none match, every field
                 // stays null except linkcount.
                 foreach (DataRow myrow in result)

@@ -77,9 +77,9 @@ namespace MovieCollector_MCE
 
                     // This shows the letter after the "#" mapping, so the user sees "0-9" rather
                     // than "#".
-                    string s_error1 = "NO MOVIES STARTING WITH " + GetLetter;
-                    string s_error2 = "Please press OK and try another letter";
-                    Application.Current.DialogTest(s_error2, s_error1);                
+                    string caption = "NO MOVIES STARTING WITH " + GetLetter;
+                    string text = "Please press OK and try another letter";
+                    Application.Current.DialogTest(text, caption);                
 
                 }
 
@@ -147,9 +147,9 @@ namespace MovieCollector_MCE
                 {
                     foundRows = StartPage.DataTable_MC.Select(null, SortData);
 
-                    string s_error1 = "NO MOVIES STARTING WITH " + GetLetter;
-                    string s_error2 = "Please press OK and try another letter";
-                    Application.Current.DialogTest(s_error2, s_error1);                
+                    string caption = "NO MOVIES STARTING WITH " + GetLetter;
+                    string text = "Please press OK and try another letter";
+                    Application.Current.DialogTest(text, caption);                
 
                 }
 
@@ -211,9 +211,9 @@ namespace MovieCollector_MCE
             {
                 foundRows = StartPage.DataTable_MC.Select(null, SortData);
 
-                string s_error1 = "NO MOVIES STARTING WITH " + GetLetter;
-                string s_error2 = "Please press OK and try another letter";
-                Application.Current.DialogTest(s_error2, s_error1);
+                string caption = "NO MOVIES STARTING WITH " + GetLetter;
+                string text = "Please press OK and try another letter";
+                Application.Current.DialogTest(text, caption);
 
             }
 

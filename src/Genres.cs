@@ -57,16 +57,16 @@ namespace MovieCollector_MCE
 
                 // Single quotes are doubled to escape them inside a DataTable filter literal. A
                 // null Genre throws here.
-                string title = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
+                string filter = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
 
                 // This joins genre rows to movie rows on "id". A film appears once for each
                 // matching genre row, and genre rows with no movie row are dropped.
-                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(title)
+                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(filter)
                     .AsEnumerable()
                     .Join(StartPage.DataTable_MC.AsEnumerable(),
-                    cast => cast.Field<string>("id"),
+                    genre => genre.Field<string>("id"),
                     details => details.Field<string>("id"),
-                    (cast, details) => new { cast, details })
+                    (genre, details) => new { genre, details })
                     .OrderBy(c => c.details.Field<string>("title"))
                     .Select(c => c.details);
                 // then fills the list
@@ -86,16 +86,16 @@ namespace MovieCollector_MCE
             if (SortOrder == "YEAR")
             {
 
-                string year = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
+                string filter = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
 
                 // Year is compared as a string in descending order, so "2008" comes before "1999"
                 // and an empty year sorts last.
-                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(year)
+                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(filter)
                     .AsEnumerable()
                     .Join(StartPage.DataTable_MC.AsEnumerable(),
-                    cast => cast.Field<string>("id"),
+                    genre => genre.Field<string>("id"),
                     details => details.Field<string>("id"),
-                    (cast, details) => new { cast, details })
+                    (genre, details) => new { genre, details })
                     .OrderByDescending(c => c.details.Field<string>("year"))
                     .Select(c => c.details);
                 // then fills the list
@@ -113,15 +113,15 @@ namespace MovieCollector_MCE
             //If sorting by Custom do this
             if (SortOrder == "CUSTOM")
             {
-                string custom = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
+                string filter = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
 
                 // CUSTOM applies no ordering, so films keep the order of the genre table's rows.
-                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(custom)
+                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(filter)
                     .AsEnumerable()
                     .Join(StartPage.DataTable_MC.AsEnumerable(),
-                    cast => cast.Field<string>("id"),
+                    genre => genre.Field<string>("id"),
                    details => details.Field<string>("id"),
-                   (cast, details) => details);
+                   (genre, details) => details);
 
                 // then fills the list
                 foreach (DataRow row in genres)
@@ -152,14 +152,14 @@ namespace MovieCollector_MCE
             if (SortOrder == "TITLE")
             {
 
-                string title = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
+                string filter = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
 
-                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(title)
+                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(filter)
                     .AsEnumerable()
                     .Join(StartPage.DataTable_MC.AsEnumerable(),
-                    cast => cast.Field<string>("id"),
+                    genre => genre.Field<string>("id"),
                     details => details.Field<string>("id"),
-                    (cast, details) => new { cast, details })
+                    (genre, details) => new { genre, details })
                     .OrderBy(c => c.details.Field<string>("title"))
                     .Select(c => c.details);
                 // then fills the list
@@ -177,14 +177,14 @@ namespace MovieCollector_MCE
             if (SortOrder == "YEAR")
             {
 
-                string year = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
+                string filter = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
 
-                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(year)
+                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(filter)
                     .AsEnumerable()
                     .Join(StartPage.DataTable_MC.AsEnumerable(),
-                    cast => cast.Field<string>("id"),
+                    genre => genre.Field<string>("id"),
                     details => details.Field<string>("id"),
-                    (cast, details) => new { cast, details })
+                    (genre, details) => new { genre, details })
                     .OrderByDescending(c => c.details.Field<string>("year"))
                     .Select(c => c.details);
                 // then fills the list
@@ -202,14 +202,14 @@ namespace MovieCollector_MCE
             //If sorting by Custom do this
             if (SortOrder == "CUSTOM")
             {
-                string custom = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
+                string filter = string.Format("genre = '{0}'", Genre.Replace("'", "''"));
 
-                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(custom)
+                IEnumerable<DataRow> genres = StartPage.DataTable_Genres.Select(filter)
                     .AsEnumerable()
                     .Join(StartPage.DataTable_MC.AsEnumerable(),
-                    cast => cast.Field<string>("id"),
+                    genre => genre.Field<string>("id"),
                    details => details.Field<string>("id"),
-                   (cast, details) => details);
+                   (genre, details) => details);
 
                 // then fills the list
                 foreach (DataRow row in genres)

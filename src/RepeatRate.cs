@@ -16,14 +16,14 @@ namespace MovieCollector_MCE
         /// </summary>
         public void FixRepeatRate(object scroller, uint val)
         {
-            PropertyInfo prop1 = scroller.GetType().GetProperty("View", BindingFlags.Public | BindingFlags.Instance);
-            object value1 = prop1.GetValue(scroller, null);
+            PropertyInfo prop = scroller.GetType().GetProperty("View", BindingFlags.Public | BindingFlags.Instance);
+            object view = prop.GetValue(scroller, null);
 
-            prop1 = value1.GetType().GetProperty("Control", BindingFlags.Public | BindingFlags.Instance);
-            object queueControl = prop1.GetValue(value1, null);
+            prop = view.GetType().GetProperty("Control", BindingFlags.Public | BindingFlags.Instance);
+            object queueControl = prop.GetValue(view, null);
 
-            prop1 = queueControl.GetType().GetProperty("KeyRepeatThreshold", BindingFlags.NonPublic | BindingFlags.Instance);
-            prop1.SetValue(queueControl, val, null);
+            prop = queueControl.GetType().GetProperty("KeyRepeatThreshold", BindingFlags.NonPublic | BindingFlags.Instance);
+            prop.SetValue(queueControl, val, null);
         } // FixRepeatRate
     } // class
 }

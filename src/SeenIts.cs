@@ -66,9 +66,9 @@ namespace MovieCollector_MCE
 
             // SeenIt is set only in the constructor, so Sort filters by the status from
             // construction time even if the setting has since changed.
-            string title = string.Format("seenit = '{0}'", SeenIt.Replace("'", "''"));
+            string filter = string.Format("seenit = '{0}'", SeenIt.Replace("'", "''"));
             // An empty sort expression keeps the table's row order.
-            DataRow[] result = StartPage.DataTable_MC.Select(title, SortData);
+            DataRow[] result = StartPage.DataTable_MC.Select(filter, SortData);
             foreach (DataRow myrow in result)
             {
                 MetaData film = new MetaData(myrow);
@@ -111,8 +111,8 @@ namespace MovieCollector_MCE
             }
 
 
-            string title = string.Format("seenit = '{0}'", SeenIt.Replace("'", "''"));
-            DataRow[] result = StartPage.DataTable_MC.Select(title, SortData);
+            string filter = string.Format("seenit = '{0}'", SeenIt.Replace("'", "''"));
+            DataRow[] result = StartPage.DataTable_MC.Select(filter, SortData);
             foreach (DataRow myrow in result)
             {
                 MetaData film = new MetaData(myrow);

@@ -67,9 +67,9 @@ namespace MovieCollector_MCE
             {
                 externalplayer = Registry.GetValue(settings, "External Player", null).ToString();
             }
-            catch (Exception excategories)
+            catch (Exception ex)
             {
-                excategories.ToString();
+                ex.ToString();
             }
 
             // Only a missing "Start Page" triggers the Wow6432Node fallback, and then every value,
@@ -86,9 +86,9 @@ namespace MovieCollector_MCE
                 {
                     externalplayer = Registry.GetValue(settings64, "External Player", null).ToString();
                 }
-                catch (Exception exdatabase)
+                catch (Exception ex)
                 {
-                    exdatabase.ToString();
+                    ex.ToString();
                 }
 
             }
