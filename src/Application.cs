@@ -29,9 +29,9 @@ namespace MovieCollector_MCE
         /// <summary>
         /// Shows a Media Center dialog with an OK button.
         /// </summary>
-        public void DialogTest(string strClickedText, string caption)
+        public void DialogTest(string text, string caption)
         {
-            host.MediaCenterEnvironment.Dialog(strClickedText, caption, DialogButtons.Ok, 0, true);
+            host.MediaCenterEnvironment.Dialog(text, caption, DialogButtons.Ok, 0, true);
         }
     }
 }
