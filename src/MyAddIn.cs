@@ -35,7 +35,7 @@ namespace MovieCollector_MCE
         {
             s_session = new QAddInPageSession();
 
-            Application app = new Application(s_session, host);
+            new Application(s_session, host);
 
             s_session.GoToPageWithoutHistory("resx://MovieCollector_MCE/MovieCollector_MCE.Resources/Menu", null, null);
         }
