@@ -213,7 +213,7 @@ namespace MovieCollector_MCE
 
                 Assembly xsltloc = Assembly.GetExecutingAssembly();
                 Stream xslt = xsltloc.GetManifestResourceStream("MovieCollector_MCE.XsltDetails.xslt");
-                    XmlTextReader reader = new XmlTextReader(xslt);
+                XmlTextReader reader = new XmlTextReader(xslt);
                 MemoryStream stream = new MemoryStream();
                 StreamWriter writer = new StreamWriter(stream);
                 try
